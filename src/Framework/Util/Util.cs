@@ -99,11 +99,11 @@ namespace Ixlelin.Framework.Util
             return _DbName;
         }
 
-        /// <summary>The request value, or "".</summary>
+        /// <summary>The posted or query string value, or "".</summary>
         public static string XRequest(string cName)
         {
             if (HttpContext.Current == null) return "";
-            return HttpContext.Current.Request[cName] ?? "";
+            return HttpContext.Current.Request.Form[cName] ?? HttpContext.Current.Request.QueryString[cName] ?? "";
         }
 
         /// <summary>The rows of a statement, each by column name; the values go in as @p0, @p1, ...</summary>

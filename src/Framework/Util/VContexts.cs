@@ -15,6 +15,11 @@ namespace Ixlelin.Framework.Util
             set { _Values[cName] = System.Convert.ToString(value); }
         }
 
+        public IEnumerable<string> Names
+        {
+            get { return _Values.Keys; }
+        }
+
         public int Count
         {
             get { return _Values.Count; }
