@@ -54,7 +54,7 @@ namespace Ixlelin.Framework.UI
 
         public void ProcessRequest(HttpContext objHttpContext)
         {
-            string cPage = Path.GetFileNameWithoutExtension(objHttpContext.Request.FilePath);
+            string cPage = Path.GetFileNameWithoutExtension(objHttpContext.Request.Url.AbsolutePath);
             System.Type objType = typeof(XPageHandler).Assembly.GetType("Ixlelin.UserPanel." + cPage + "UI");
             if (objType == null || !typeof(BaseAction).IsAssignableFrom(objType))
             {
