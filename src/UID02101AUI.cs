@@ -81,13 +81,13 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    // With no column option the search defaults to ODTP_CODE, but the panel's
-                    // column slot is given the lookup text, not a column name, so a later
-                    // ACTIVETAB restores that text as the web option.
+                    // With no column option the search defaults to ODTP_CODE; the panel's column
+                    // slot keeps the (empty) column choice, as the other branches do, so a later
+                    // ACTIVETAB restores no column.
                     _XEventArgs.Data["LOOKUP_DATA"] = (object)_UID02101AV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = (object)"ODTP_CODE";
                     _UID02101AV.ZZPanels["UID02101A", "lookup"] = _UID02101AV.ZZLookup;
-                    _UID02101AV.ZZPanels["UID02101A", "column"] = _UID02101AV.ZZLookup;
+                    _UID02101AV.ZZPanels["UID02101A", "column"] = _UID02101AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")

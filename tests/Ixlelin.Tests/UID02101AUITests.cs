@@ -144,6 +144,19 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
+        public void ActiveTab_after_a_lookup_without_column_restores_the_text_and_no_column()
+        {
+            TestDb.Reset(TestDb.Rows(3));
+            string cHtml = Post("RETRIEVE:LOOKUP", "VIEW", "A1", "&Txt_Quick_Lookup=A2");
+            Assert.Equal("A2", Value(cHtml, "Txt_ZUODTPTM_ODTP_CODE"));
+            cHtml = Post("RETRIEVE:ACTIVETAB", "VIEW", "A2", "&ZZPanel:UID02101A:lookup=" + Value(cHtml, "ZZPanel:UID02101A:lookup")
+                + "&ZZPanel:UID02101A:column=" + Value(cHtml, "ZZPanel:UID02101A:column") + "&ZZPanel:UID02101A:XODTP_CODE=A2");
+            Assert.Equal("A2", Value(cHtml, "Txt_Quick_Lookup"));
+            Assert.Equal("", Value(cHtml, "ZZPanel:UID02101A:column"));
+            Assert.Equal(3, Count(cHtml, "RETRIEVE:PICKUP"));
+        }
+
+        [Fact]
         public void A_user_defined_event_keeps_the_record_on_screen()
         {
             TestDb.Reset(TestDb.Rows(2));
