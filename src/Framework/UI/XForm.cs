@@ -53,15 +53,15 @@ namespace Ixlelin.Framework.UI
                 AComponent objOn = Find(objDepend.getValue("DEPEND_FIELD"));
                 if (obj != null && objOn != null && objOn.PostValue == objDepend.getValue("DEPEND_VALUE")) obj.STATUS_CODE = objDepend.getValue("STATUS_CODE");
             }
+            foreach (AComponent obj in Objects)
+            {
+                if (obj.STATUS_CODE == "HIDDEN") AComponent.Hidden(w, obj.Name, obj.PostValue);
+            }
             w.Write("<table class=\"XForm\">");
             bool blnRow = false;
             foreach (AComponent obj in Objects)
             {
-                if (obj.STATUS_CODE == "HIDDEN")
-                {
-                    AComponent.Hidden(w, obj.Name, obj.PostValue);
-                    continue;
-                }
+                if (obj.STATUS_CODE == "HIDDEN") continue;
                 if (obj.NEW_LINE || !blnRow)
                 {
                     w.Write(blnRow ? "</tr><tr>" : "<tr>");
