@@ -55,16 +55,18 @@ namespace Dot.StreamObject.Data.Adapter
 
         public static object FromDb(object Value, Type objType)
         {
+            // Convert.ToString gives "" for null and DBNull alike.
+            string cValue = Convert.ToString(Value);
             if (objType == typeof(DateTime))
             {
                 if (Value is DateTime) return Value;
-                return (Value == null || Value is DBNull || Convert.ToString(Value) == "") ? DateTime.MinValue : DateTime.Parse(Convert.ToString(Value));
+                return cValue == "" ? DateTime.MinValue : DateTime.Parse(cValue);
             }
             if (objType == typeof(int))
             {
-                return (Value == null || Value is DBNull || Convert.ToString(Value) == "") ? 0 : Convert.ToInt32(Value);
+                return cValue == "" ? 0 : Convert.ToInt32(Value);
             }
-            return (Value == null || Value is DBNull) ? "" : Convert.ToString(Value);
+            return cValue;
         }
     }
 }

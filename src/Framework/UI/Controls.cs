@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web;
 using Dot.StreamObject;
-using Dot.StreamObject.Data;
 using Ixlelin.Framework.Business;
 using Ixlelin.Framework.Util;
 
@@ -97,18 +96,8 @@ namespace Ixlelin.Framework.UI
             objSQLStatement.Process(cUGET_CODE);
             ZZQLite objSQLite = objSQLStatement.oZZQLite;
             objSQLite.Make();
-            int iColumn = Math.Max(0, objSQLite.AttributeMappings.FindIndex(CM => CM.TableName + "." + CM.ColumnName == cACTIVE_FIELD));
-            List<string> outrns = new List<string>();
-            QueryRows objQueryRows = new QueryRows(Trans);
-            objQueryRows.CommandText = objSQLite.SQLStatement;
-            objQueryRows.Open();
-            while (!objQueryRows.EOF)
-            {
-                outrns.Add(Convert.ToString(objQueryRows[iColumn]));
-                objQueryRows.MoveNext();
-            }
-            objQueryRows.Close();
-            return outrns;
+            AttributeMapping objField = objSQLite.AttributeMappings.Find(CM => CM.TableName + "." + CM.ColumnName == cACTIVE_FIELD) ?? objSQLite.AttributeMappings[0];
+            return ZZGeneral.XRows(Trans, objSQLite.SQLStatement).ConvertAll(r => r.getValue(objField.ColumnName));
         }
 
         internal static void Render(TextWriter w, string cId, List<string> objValues)
