@@ -61,6 +61,7 @@ namespace Ixlelin.Tests
             string cHtml = Post("RETRIEVE:NEXT", "VIEW", "A2");
             Assert.Contains("Type code this is the last record", cHtml);
             Assert.Equal("A2", Value(cHtml, "Txt_ZUODTPTM_ODTP_CODE"));
+            Assert.Contains("id=\"btn_PREV\" onclick", cHtml);
         }
 
         [Fact]
