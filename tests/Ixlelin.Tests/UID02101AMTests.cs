@@ -169,16 +169,22 @@ namespace Ixlelin.Tests
         [Fact]
         public void Data_permission_limits_rows_and_stamps_new_ones()
         {
-            TestDb.Reset(TestDb.Rows(2) + TestDb.Rows(1, "D1").Replace("'A1'", "'C1'")
+            string cRows = TestDb.Rows(2) + TestDb.Rows(1, "D1").Replace("'A1'", "'C1'")
                 + "INSERT INTO ZZDATAAUTH (LOGON_ID, TABLE_NAME, SECURITY_CODE1) VALUES ('DEPT', 'ZUODTPTM', 'D1');"
-                + "INSERT INTO ZZDOCSAUTH SELECT UID_CODE, 'DEPT', RIGHT_CODE FROM ZZDOCSAUTH;"
-                + "UPDATE ZUPREFXM SET ZSECURITY_CODE1 = 'D1' WHERE PREFIX_CODE = 'PO';");
+                + "INSERT INTO ZZDOCSAUTH SELECT UID_CODE, 'DEPT', RIGHT_CODE FROM ZZDOCSAUTH;";
+            TestDb.Reset(cRows);
             UID02101AM objModel = TestDb.Model("DEPT");
             Assert.Equal("C1", Retrieve(objModel, "FIRST").ODTP_CODE);
-            Assert.Equal("ODTP_CODE:DataNotFd", Error(objModel.Update(Entity("A1", "", "PO"))));
-            Assert.Equal("PREFIX_CODE:DataNotFd", Error(objModel.AddNew(Entity("D2", "", "SO"))));
-            Assert.Equal("D1", objModel.AddNew(Entity("D2", "", "PO")).USECURITY_CODE1);
+            Assert.Equal("ODTP_CODE:DataNotFd", Error(objModel.Update(Entity("A1"))));
+            Assert.Equal("D1", objModel.AddNew(Entity("D2")).USECURITY_CODE1);
             Assert.Equal("D2", Retrieve(objModel, "LAST").ODTP_CODE);
+            objModel.Trans.Close();
+
+            TestDb.Reset(cRows + "INSERT INTO ZZDATAAUTH (LOGON_ID, TABLE_NAME, SECURITY_CODE1) VALUES ('DEPT', 'ZUPREFXM', 'D1');"
+                + "UPDATE ZUPREFXM SET ZSECURITY_CODE1 = 'D1' WHERE PREFIX_CODE = 'PO';");
+            objModel = TestDb.Model("DEPT");
+            Assert.Equal("PREFIX_CODE:DataNotFd", Error(objModel.AddNew(Entity("D2"))));
+            Assert.Equal("", Error(objModel.AddNew(Entity("D2", "C01", "PO"))));
         }
     }
 }

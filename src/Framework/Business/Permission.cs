@@ -36,31 +36,42 @@ namespace Ixlelin.Framework.Business
         /// <summary>Loads SECURITY_CODE1..6 and SECURITY_RIGHT of ZZLOGON_ID on TABLE_NAME.</summary>
         public void DataAccessRight()
         {
+            _ACCESS_AUTH = getAccessAuth();
+        }
+
+        private VContexts getAccessAuth()
+        {
             foreach (VContexts objRow in ZZGeneral.XRows(Trans, "SELECT * FROM ZZDATAAUTH WHERE LOGON_ID = @p0 AND TABLE_NAME = @p1", ZZLOGON_ID, TABLE_NAME))
             {
-                _ACCESS_AUTH = objRow;
-                return;
+                return objRow;
             }
-            _ACCESS_AUTH = new VContexts();
+            return new VContexts();
         }
 
+        /// <summary>Limits by the user's rights on the table TABLE_NAME names at this call.</summary>
         public void AccessCondition(Condition objCondition)
         {
-            for (int i = 1; i <= 6; i++)
-            {
-                string cCode = _ACCESS_AUTH.getValue("SECURITY_CODE" + i);
-                if (cCode != "") objCondition.Equals("ZSECURITY_CODE" + i, cCode);
-            }
+            SecurityCondition(objCondition, getAccessAuth());
         }
 
+        /// <summary>Limits by ACCESS_AUTH as DataAccessRight loaded it.</summary>
         public void UpdateCondition(Condition objCondition)
         {
-            AccessCondition(objCondition);
+            SecurityCondition(objCondition, _ACCESS_AUTH);
         }
 
         public void DeleteCondition(Condition objCondition)
         {
-            AccessCondition(objCondition);
+            SecurityCondition(objCondition, _ACCESS_AUTH);
+        }
+
+        private void SecurityCondition(Condition objCondition, VContexts objAuth)
+        {
+            for (int i = 1; i <= 6; i++)
+            {
+                string cCode = objAuth.getValue("SECURITY_CODE" + i);
+                if (cCode != "") objCondition.Equals("ZSECURITY_CODE" + i, cCode);
+            }
         }
     }
 
