@@ -206,7 +206,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQueryRows       = new QueryRows(Trans);
             objQueryRows.CommandText     = objSQLite.SQLStatement;
-            objQueryRows.Top             = 10;
+            objQueryRows.Top             = objSQLStatement.Restrict;
             objQueryRows.Open();
 			
 			Wxf objWxf = new Wxf();
@@ -551,6 +551,7 @@ namespace Ixlelin.UserPanel
             objRetrieveEntity       = new CriteriaRetrieve(typeof(ZUODTPTMEntity));
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("ODTP_CODE" , _Entity.ODTP_CODE);
+			_DataPermission.TABLE_NAME = "ZUODTPTM";
 			_DataPermission.UpdateCondition(objCondition);
             EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);
             if (objEntity != null)

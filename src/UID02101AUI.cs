@@ -287,8 +287,8 @@ namespace Ixlelin.UserPanel
             }
             catch (LogisticException appLogEx)
             {
-                // Business exceptions go to the view as messages; other exceptions are only logged
-                // and rolled back, so the user sees no message for them.
+                // Business exceptions go to the view as messages; other exceptions are logged,
+                // rolled back and shown as a message that the request could not be processed.
                 _UID02101AV.Exceptions.Add(appLogEx);
                 ZZTrace.Error(ZFILE_NAME, appLogEx);
 
@@ -303,6 +303,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception ex)
             {
+                _UID02101AV.Exceptions.Add(new LogisticException("UID02101A", "DataFail", ""));
                 ZZTrace.Error(ZFILE_NAME, ex);
 
                 try
@@ -316,8 +317,8 @@ namespace Ixlelin.UserPanel
             finally
             {
                 // Close always runs, including after a commit or a failed rollback; if the
-                // StreamContext constructor threw, Trans may be null or left over from before.
-                Trans.Close();
+                // StreamContext constructor threw, Trans is null and there is nothing to close.
+                if (Trans != null) Trans.Close();
                 ZZTrace.Debug(ZFILE_NAME, "Finally");
             }
         }

@@ -28,6 +28,7 @@ INSERT INTO ZZCAPTION (UID_CODE, LABEL_ID, CAPTION) VALUES
  ('UID02101A', 'DataEOF', 'this is the last record'),
  ('UID02101A', 'DataBOF', 'this is the first record'),
  ('UID02101A', 'DataBlank', 'there are no records'),
+ ('UID02101A', 'DataFail', 'could not be processed'),
  ('UID02101A', 'NotAccessRight', 'no right to open this screen'),
  ('UID02101A', 'NotAddnewRight', 'no right to add'),
  ('UID02101A', 'NotUpdateRight', 'no right to edit'),
