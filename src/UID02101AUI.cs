@@ -235,8 +235,8 @@ namespace Ixlelin.UserPanel
                 _UID02101AV.ZZVIEW_STAGEU_CODE = _UID02101AV.ZZEventStage;
             }
 
-            // These are the delete's own exceptions; they overwrite any set by the OnRetrieve call
-            // above.
+            // OnRetrieve fills the same entity that Delete returned, so these are the delete's
+            // exceptions and, after a delete, the retrieve's (DataEOF when no next record).
             _UID02101AV.Exceptions = Entity.Exceptions;
         }
 
