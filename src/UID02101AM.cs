@@ -430,7 +430,7 @@ namespace Ixlelin.UserPanel
 			}
 			else
 			{
-				ZUODTPTMEntity objEntity = (ZUODTPTMEntity)objEntitys[0];
+				ZUODTPTMEntity objEntity = objEntitys[0];
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
 				_Entity.ODTP_CODE 		= objEntity.ODTP_CODE;
 				_Entity.ODTP_CLASS_CODE 		= objEntity.ODTP_CLASS_CODE;

@@ -54,8 +54,8 @@ namespace Ixlelin.UserPanel
                     // the panel so a later ACTIVETAB can restore it.
                     if (_UID02101AV.ZZWebOption != "ZZLOOKUP_ANY_COLUMN")
                     {
-                        _XEventArgs.Data["LOOKUP_DATA"] = (object)_UID02101AV.ZZLookup;
-                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = (object)_UID02101AV.ZZWebOption;
+                        _XEventArgs.Data["LOOKUP_DATA"] = _UID02101AV.ZZLookup;
+                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = _UID02101AV.ZZWebOption;
                         _UID02101AV.ZZPanels["UID02101A", "lookup"] = _UID02101AV.ZZLookup;
                         _UID02101AV.ZZPanels["UID02101A", "column"] = _UID02101AV.ZZWebOption;
                     }
@@ -73,8 +73,8 @@ namespace Ixlelin.UserPanel
                         cColumnName += ";ZUODTPTM.COMP_CODE";
                         cColumnName += ";ZUODTPTM.PREFIX_CODE";
 
-                        _XEventArgs.Data["LOOKUP_DATA"] = (object)_UID02101AV.ZZLookup;
-                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = (object)cColumnName;
+                        _XEventArgs.Data["LOOKUP_DATA"] = _UID02101AV.ZZLookup;
+                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = cColumnName;
                         _UID02101AV.ZZPanels["UID02101A", "lookup"] = _UID02101AV.ZZLookup;
                         _UID02101AV.ZZPanels["UID02101A", "column"] = "ZZLOOKUP_ANY_COLUMN";
                     }
@@ -84,8 +84,8 @@ namespace Ixlelin.UserPanel
                     // With no column option the search defaults to ODTP_CODE; the panel's column
                     // slot keeps the (empty) column choice, as the other branches do, so a later
                     // ACTIVETAB restores no column.
-                    _XEventArgs.Data["LOOKUP_DATA"] = (object)_UID02101AV.ZZLookup;
-                    _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = (object)"ODTP_CODE";
+                    _XEventArgs.Data["LOOKUP_DATA"] = _UID02101AV.ZZLookup;
+                    _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ODTP_CODE";
                     _UID02101AV.ZZPanels["UID02101A", "lookup"] = _UID02101AV.ZZLookup;
                     _UID02101AV.ZZPanels["UID02101A", "column"] = _UID02101AV.ZZWebOption;
                 }
