@@ -212,9 +212,8 @@ namespace Ixlelin.UserPanel
 			Wxf objWxf = new Wxf();
 			
 			objWxf.XDeclareStart();
-			foreach (AttributeMapping oCM in objSQLite.AttributeMappings)
+			foreach (AttributeMapping CM in objSQLite.AttributeMappings)
             {
-                AttributeMapping CM = oCM;
                 objWxf.XDeclare(CM);
             }
 			objWxf.XDeclareFinal();
@@ -227,9 +226,8 @@ namespace Ixlelin.UserPanel
                 string PK_DATA = "";
                 objWxf.AddNew();
                 int iColumn = 0;
-                foreach (AttributeMapping oCM in objSQLite.AttributeMappings)
+                foreach (AttributeMapping CM in objSQLite.AttributeMappings)
                 {
-                	AttributeMapping CM = oCM;
                     object Value      = objQueryRows[iColumn];
                     objWxf[CM.Name]   = Value;
                     objColumn.getDefault(CM.TableName,CM.ColumnName);
@@ -352,15 +350,14 @@ namespace Ixlelin.UserPanel
 					LOOKUP_COLUMN_NAME      += ";" ;
 					foreach (string s in LOOKUP_COLUMN_NAME.Split(';'))
                         {
-						string tit = s ;
 						if (objEventArgs.Data.Count > 1)
 						{
 							Condition cond= objCondition.NewCondition() ;
-							cond.Expression(tit ,LOOKUP_DATA) ;
+							cond.Expression(s ,LOOKUP_DATA) ;
 						}
 						else
 						{
-							objCondition.Expression(tit , LOOKUP_DATA) ;
+							objCondition.Expression(s , LOOKUP_DATA) ;
 						}
 					}
 

@@ -330,7 +330,6 @@ namespace Ixlelin.UserPanel
             // DbName must be set before Process runs, because Process opens the transaction with
             // it.
             DbName = _UID02101AV.DbName;
-            DbName = _UID02101AV.DbName;
             ZZEventArgs = _UID02101AV.ZZEventArgs;
             ZZVIEW_STATUS_CODE = _UID02101AV.ZZVIEW_STATUS_CODE;
 

@@ -196,8 +196,7 @@ namespace Ixlelin.UserPanel
     // When the ZZLOOKUP_ANY_COLUMN setting is on (it defaults to "YES"), an "any column" entry is
     // added first in the quick field list and the picker's own status becomes HIDDEN. The entry
     // has to be added before the single column entries so that it comes first.
-    bool blnQ = objZZSetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES");
-    if(blnQ )
+    if(objZZSetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES"))
     {
       _WebOption.Add ("ZZLOOKUP_ANY_COLUMN",_Captions.Caption(UID_CODE,"lbl_ZZLOOKUP_ANY_COLUMN"));
       _WebOption.STATUS_CODE  = "HIDDEN";
