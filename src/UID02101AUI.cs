@@ -95,13 +95,13 @@ namespace Ixlelin.UserPanel
                 // ZZEventOpts carries pairs such as "ODTP_CODE=..." separated by '|', base64
                 // encoded in the same form as PK_DATA on the entity, so only the key column is
                 // read back here.
-                Spliter cSpliter = new Spliter(_UID02101AV.ZZEventOpts);
-                cSpliter.Separator = '|';
-                cSpliter.Separatorb = '=';
-                cSpliter.DecodeBase64 = true;
-                cSpliter.Split();
+                Spliter objSpliter = new Spliter(_UID02101AV.ZZEventOpts);
+                objSpliter.Separator = '|';
+                objSpliter.Separatorb = '=';
+                objSpliter.DecodeBase64 = true;
+                objSpliter.Split();
 
-                Entity.ODTP_CODE = cSpliter["ODTP_CODE"];
+                Entity.ODTP_CODE = objSpliter["ODTP_CODE"];
             }
             else if (cDefined_Code == "ACTIVETAB")
 			{
